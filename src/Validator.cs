@@ -221,10 +221,10 @@ namespace SolraTor.EmailValidator.Core
                             }
 
                             response = "";
-                            response = "From:" + mailFrom + "<" + mailFrom + ">" + "\r\n";
-                            response = response + "To:" + emailAddress + "<" + emailAddress + ">" + "\r\n";
-                            response = response + "Subject: Email Verification " + "\r\n" + "\r\n";
-                            response = response + " " + "\r\n" + "." + "\r\n";
+                            response = "From:" + mailFrom + "<" + mailFrom + ">\r\n";
+                            response = response + "To:" + emailAddress + "<" + emailAddress + ">\r\n";
+                            response = response + "Subject: Email Verification \r\n\r\n";
+                            response = response + " \r\n.\r\n";
                             SendData(server, response, action);
 
                             if (!WaitForResponse(server, ResponseType.Connected, action))
