@@ -21,6 +21,6 @@ namespace SolraTor.EmailValidator.Core.Data
 
         DataOk = 354,
         QuitOk = 221,
-        NoAvailableTransactions = 551
+        NoAvailableTransactions = 554
     }
 }

@@ -52,6 +52,7 @@ namespace SolraTor.EmailValidator.Core.Tests
                 var result = validator.ValidateMail("nobody@example.test");
 
                 Assert.Equal(ResponseType.InvalidMail, result.ResultType);
+                Assert.Equal("InvalidMail", result.ResultType.ToString());
                 Assert.False(result.IsValid);
             }
         }
