@@ -160,13 +160,14 @@ namespace SolraTor.EmailValidator.Core
 
                 foreach (var record in mXrecord)
                 {
+                    Socket server = null;
                     try
                     {
                         //Gets the first A RECORD associated to the MX RECORD
                         var hostEntry = System.Net.Dns.GetHostEntry(record);
                         var iPep = new IPEndPoint(hostEntry.AddressList[0], _smtpPort);
 
-                        var server = new Socket(iPep.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+                        server = new Socket(iPep.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 
                         server.Connect(iPep);
                         action.Add("Connecting to: " + record);
@@ -254,6 +255,10 @@ namespace SolraTor.EmailValidator.Core
                         result.Message = ex.Message;
                         result.Actions = action.ToArray();
                         return result;
+                    }
+                    finally
+                    {
+                        if (server != null) server.Close();
                     }
                 }//end of foreach
                 if (action.Count > 0) result.Actions = action.ToArray();

@@ -1,4 +1,7 @@
+using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using SolraTor.EmailValidator.Core.Data;
 using Xunit;
 
@@ -55,6 +58,28 @@ namespace SolraTor.EmailValidator.Core.Tests
                 Assert.Equal("InvalidMail", result.ResultType.ToString());
                 Assert.False(result.IsValid);
             }
+        }
+
+        [Fact]
+        public async Task ValidateMailClosesConnectionAfterRefusedGreeting()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            using (var validator = new Validator { SmtpPort = ((IPEndPoint)listener.LocalEndpoint).Port })
+            {
+                var validation = Task.Run(() => validator.ValidateMail("bob@example.test"));
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    var greeting = Encoding.ASCII.GetBytes("554 No SMTP service here\r\n");
+                    stream.Write(greeting, 0, greeting.Length);
+                    await validation;
+
+                    stream.ReadTimeout = 5000;
+                    Assert.Equal(0, stream.Read(new byte[16], 0, 16));
+                }
+            }
+            listener.Stop();
         }
 
         [Fact]
