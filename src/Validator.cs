@@ -254,7 +254,7 @@ namespace SolraTor.EmailValidator.Core
                         result.IsValid = false;
                         result.Message = ex.Message;
                         result.Actions = action.ToArray();
-                        return result;
+                        continue;
                     }
                     finally
                     {

@@ -3,7 +3,7 @@ and refuses any other recipient at RCPT TO."""
 
 
 class Mailboxes:
-    known = {"bob@example.test", "ann@yahoo.test"}
+    known = {"bob@example.test", "ann@yahoo.test", "bob@backup.test"}
 
     async def handle_RCPT(self, server, session, envelope, address, rcpt_options):
         if address.lower() not in self.known:

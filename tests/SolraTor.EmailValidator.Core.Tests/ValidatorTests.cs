@@ -61,6 +61,18 @@ namespace SolraTor.EmailValidator.Core.Tests
         }
 
         [Fact]
+        public void ValidateMailTriesNextMxHostWhenFirstFails()
+        {
+            using (var validator = new Validator())
+            {
+                var result = validator.ValidateMail("bob@backup.test");
+
+                Assert.Equal(ResponseType.Ok, result.ResultType);
+                Assert.True(result.IsValid);
+            }
+        }
+
+        [Fact]
         public async Task ValidateMailClosesConnectionAfterRefusedGreeting()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
