@@ -154,7 +154,7 @@ namespace SolraTor.EmailValidator.Core
                     result.ResultType = ResponseType.NoMxRecords;
                     result.IsValid = false;
                 }
-                action.Add("Domain validation: " + mailAddress.Host + " OK");
+                else action.Add("Domain validation: " + mailAddress.Host + " OK");
 
                 var mailFrom = (_mailFrom ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty);
 
@@ -289,12 +289,13 @@ namespace SolraTor.EmailValidator.Core
                 };
                 return retorno;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 return new ValidatorResult
                 {
+                    ResultType = ResponseType.Error,
                     IsValid = false,
-                    Message = string.Concat("Error contacting services, please retry later")
+                    Message = string.Concat("Error contacting services, please retry later: ", ex.Message)
                 };
             }
         }
