@@ -87,8 +87,7 @@ namespace SolraTor.EmailValidator.Core
         private bool CheckSyntax(string mailAdress)
         {
             var regex = new Regex(Pattern);
-            var isMatch = regex.IsMatch(mailAdress);
-            return isMatch;
+            return regex.IsMatch(mailAdress);
         }
 
         /// <summary>
@@ -102,7 +101,7 @@ namespace SolraTor.EmailValidator.Core
 
             try
             {
-                var hostInfo = System.Net.Dns.GetHostEntry(domainName);
+                System.Net.Dns.GetHostEntry(domainName);
             }
             catch (Exception)
             {
@@ -146,8 +145,8 @@ namespace SolraTor.EmailValidator.Core
 
                 var mailAddress = new MailAddress(emailAddress);
 
-                var mXrecord = FindMxRecords(mailAddress.Host);
-                if (mXrecord.Length == 0)
+                var mxRecords = FindMxRecords(mailAddress.Host);
+                if (mxRecords.Length == 0)
                 {
                     //MX RECORDS Not Found
                     action.Add("Domain validation: " + mailAddress.Host + " NOK");
@@ -158,7 +157,7 @@ namespace SolraTor.EmailValidator.Core
 
                 var mailFrom = (_mailFrom ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty);
 
-                foreach (var record in mXrecord)
+                foreach (var record in mxRecords)
                 {
                     Socket server = null;
                     try
@@ -221,7 +220,6 @@ namespace SolraTor.EmailValidator.Core
                                 return result;
                             }
 
-                            response = "";
                             response = "From:" + mailFrom + "<" + mailFrom + ">\r\n";
                             response = response + "To:" + emailAddress + "<" + emailAddress + ">\r\n";
                             response = response + "Subject: Email Verification \r\n\r\n";
