@@ -240,7 +240,6 @@ namespace SolraTor.EmailValidator.Core
 
                         response = GetResponse(server);
                         action.Add(response);
-                        server.Close();
                         result.ResultType = ResponseType.Ok;
                         result.IsValid = true;
                         result.Actions = action.ToArray();
